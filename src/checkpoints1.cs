@@ -1,0 +1,141 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// This shares the CarCheckpoint counters with checkpoints but keeps its own statics. Only
+/// playerTransform is set here.
+/// </summary>
+[Serializable]
+public class checkpoints1 : MonoBehaviour
+{
+	[NonSerialized]
+	public static GameObject enemy1PositionText;
+
+	[NonSerialized]
+	public static GameObject enemy2PositionText;
+
+	[NonSerialized]
+	public static GameObject enemy3PositionText;
+
+	[NonSerialized]
+	public static Transform playerTransform;
+
+	[NonSerialized]
+	public static Transform enemy1Transform;
+
+	[NonSerialized]
+	public static Transform enemy2Transform;
+
+	[NonSerialized]
+	public static Transform enemy3Transform;
+
+	public virtual void Start()
+	{
+		playerTransform = GameObject.Find("Player").transform;
+	}
+
+	/// <summary>
+	/// Only the lap is live in this HUD line. The position shown stays 1.
+	/// </summary>
+	public virtual void FixedUpdate()
+	{
+		int position = 1;
+		staticText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Lap: ", CarCheckpoint.currentLap), " Position: "), position);
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		// Advances the player only when this trigger is the expected next checkpoint, wrapping to
+		// 0 and counting a lap at the end of the array.
+		if (other.CompareTag("Player") && transform == ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentCheckpoint].transform)
+		{
+			if (CarCheckpoint.currentCheckpoint + 1 < ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+			{
+				++CarCheckpoint.currentCheckpoint;
+			}
+			else
+			{
+				CarCheckpoint.currentCheckpoint = 0;
+				++CarCheckpoint.currentLap;
+				// The final placing reads the CarCheckpoint progress values, which this class
+				// never writes. They must come from the ranking done elsewhere.
+				if (CarCheckpoint.currentLap == 4)
+				{
+					int position = 1;
+					if (CarCheckpoint.currentValue < CarCheckpoint.currentenemy1Value)
+					{
+						position++;
+					}
+					if (CarCheckpoint.currentValue < CarCheckpoint.currentenemy2Value)
+					{
+						position++;
+					}
+					if (CarCheckpoint.currentValue < CarCheckpoint.currentenemy3Value)
+					{
+						position++;
+					}
+					StartScript.GameState = 2;
+					GameObject.Find("GameCamera").camera.enabled = false;
+					GameObject.Find("StartCamera").camera.enabled = true;
+					GameObject.Find("GUI").SetActive(false);
+					GameObject.Find("StartGame").GetComponent<TextMesh>().text = "Start Game";
+					GameObject.Find("ResultText").GetComponent<TextMesh>().text = RuntimeServices.op_Addition("Position ", position);
+				}
+			}
+			visualAid();
+		}
+		// Rival counters advance the same way, keyed by tag and exact object name.
+		if (other.CompareTag("Enemy"))
+		{
+			if (other.name == "Enemy1" && transform == ((CarCheckpoint)enemy1Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy1Checkpoint].transform)
+			{
+				if (CarCheckpoint.currentenemy1Checkpoint + 1 < ((CarCheckpoint)enemy1Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				{
+					++CarCheckpoint.currentenemy1Checkpoint;
+				}
+				else
+				{
+					CarCheckpoint.currentenemy1Checkpoint = 0;
+					++CarCheckpoint.currentenemy1Lap;
+				}
+			}
+			if (other.name == "Enemy2" && transform == ((CarCheckpoint)enemy2Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform)
+			{
+				if (CarCheckpoint.currentenemy2Checkpoint + 1 < ((CarCheckpoint)enemy2Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				{
+					++CarCheckpoint.currentenemy2Checkpoint;
+				}
+				else
+				{
+					CarCheckpoint.currentenemy2Checkpoint = 0;
+					++CarCheckpoint.currentenemy2Lap;
+				}
+			}
+			if (other.name == "Enemy3" && transform == ((CarCheckpoint)enemy3Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform)
+			{
+				if (CarCheckpoint.currentenemy3Checkpoint + 1 < ((CarCheckpoint)enemy3Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				{
+					++CarCheckpoint.currentenemy3Checkpoint;
+				}
+				else
+				{
+					CarCheckpoint.currentenemy3Checkpoint = 0;
+					++CarCheckpoint.currentenemy3Lap;
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Leaves checkpoint colours unchanged.
+	/// </summary>
+	public virtual void visualAid()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}
