@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityScript.Lang;
 
 /// <summary>
-/// This shares the CarCheckpoint counters with checkpoints but keeps its own statics. Only
-/// playerTransform is set here.
+/// This shares the CarCheckpoint counters with checkpoints but keeps its own statics.
 /// </summary>
 [Serializable]
 public class checkpoints1 : MonoBehaviour
@@ -34,6 +33,9 @@ public class checkpoints1 : MonoBehaviour
 	public virtual void Start()
 	{
 		playerTransform = GameObject.Find("Player").transform;
+		enemy1Transform = GameObject.Find("Enemy1").transform;
+		enemy2Transform = GameObject.Find("Enemy2").transform;
+		enemy3Transform = GameObject.Find("Enemy3").transform;
 	}
 
 	/// <summary>
