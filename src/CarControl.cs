@@ -49,9 +49,9 @@ public class CarControl : MonoBehaviour
     
     public Joystick rotateJoystick;
     
-    private GameObject csScript;
+    private GameObject gameController;
     
-    private float test;
+    private float steerInput;
     
     private float SteerAngle2;
     
@@ -74,7 +74,7 @@ public class CarControl : MonoBehaviour
         // COM's local offset is scaled by the object's own scale. It is reapplied in Update so
         // later scale changes take effect.
         rigidbody.centerOfMass = new Vector3(COM.localPosition.x * transform.localScale.x, COM.localPosition.y * transform.localScale.y, COM.localPosition.z * transform.localScale.z);
-        csScript = GameObject.Find("GameController");
+        gameController = GameObject.Find("GameController");
     }
     
     public virtual void Update()
@@ -99,23 +99,23 @@ public class CarControl : MonoBehaviour
             // When both inputs are active, a right input wins over a left one.
             if ((moveJoystick.IsFingerDown() || Input.GetAxis("Horizontal") > 0))
             {
-                test = 1;
+                steerInput = 1;
             }
             else
             {
                 if ((rotateJoystick.IsFingerDown() || Input.GetAxis("Horizontal") < 0))
                 {
-                    test = -1;
+                    steerInput = -1;
                 }
                 else
                 {
-                    test = 0;
+                    steerInput = 0;
                 }
             }
             // SteerAngle2 climbs by 0.01 per frame while steering and drops back to 1 on release.
             // That gives about 40 frames before it passes 1.4 and about 100 frames before it
             // passes 2.
-            if (test != 0)
+            if (steerInput != 0)
             {
                 if (SteerAngle2 < 2.01f)
                 {
@@ -126,56 +126,48 @@ public class CarControl : MonoBehaviour
             {
                 SteerAngle2 = 1;
             }
-            Wheel_FL.steerAngle = SteerAngle * test;
-            Wheel_FR.steerAngle = SteerAngle * test;
+            Wheel_FL.steerAngle = SteerAngle * steerInput;
+            Wheel_FR.steerAngle = SteerAngle * steerInput;
             // The longer a turn is held, the lower the rear sideways stiffness: 0.0822 normally,
             // 0.028 after a short hold, and 0.008 after a long one.
-            if ((test > 0 && SteerAngle2 > 2))
+            if ((steerInput > 0 && SteerAngle2 > 2))
             {
-                float slipStiff = 0.008f;
                 WheelFrictionCurve wheelRR = Wheel_RR.sidewaysFriction;
-                wheelRR.stiffness = slipStiff;
+                wheelRR.stiffness = 0.008f;
                 Wheel_RR.sidewaysFriction = wheelRR;
-                float slipStiff2 = 0.008f;
                 WheelFrictionCurve wheelRL = Wheel_RL.sidewaysFriction;
-                wheelRL.stiffness = slipStiff2;
+                wheelRL.stiffness = 0.008f;
                 Wheel_RL.sidewaysFriction = wheelRL;
             }
             else
             {
-                if ((test < 0 && SteerAngle2 > 2))
+                if ((steerInput < 0 && SteerAngle2 > 2))
                 {
-                    float slipStiff3 = 0.008f;
                     WheelFrictionCurve wheelRL2 = Wheel_RL.sidewaysFriction;
-                    wheelRL2.stiffness = slipStiff3;
+                    wheelRL2.stiffness = 0.008f;
                     Wheel_RL.sidewaysFriction = wheelRL2;
-                    float slipStiff4 = 0.008f;
                     WheelFrictionCurve wheelRR2 = Wheel_RR.sidewaysFriction;
-                    wheelRR2.stiffness = slipStiff4;
+                    wheelRR2.stiffness = 0.008f;
                     Wheel_RR.sidewaysFriction = wheelRR2;
                 }
                 else
                 {
-                    if ((test != 0 && SteerAngle2 > 1.4f))
+                    if ((steerInput != 0 && SteerAngle2 > 1.4f))
                     {
-                        float slipStiff5 = 0.028f;
                         WheelFrictionCurve wheelRL3 = Wheel_RL.sidewaysFriction;
-                        wheelRL3.stiffness = slipStiff5;
+                        wheelRL3.stiffness = 0.028f;
                         Wheel_RL.sidewaysFriction = wheelRL3;
-                        float slipStiff6 = 0.028f;
                         WheelFrictionCurve wheelRR3 = Wheel_RR.sidewaysFriction;
-                        wheelRR3.stiffness = slipStiff6;
+                        wheelRR3.stiffness = 0.028f;
                         Wheel_RR.sidewaysFriction = wheelRR3;
                     }
                     else
                     {
-                        float slipStiff7 = 0.0822f;
                         WheelFrictionCurve wheelRL4 = Wheel_RL.sidewaysFriction;
-                        wheelRL4.stiffness = slipStiff7;
+                        wheelRL4.stiffness = 0.0822f;
                         Wheel_RL.sidewaysFriction = wheelRL4;
-                        float slipStiff8 = 0.0822f;
                         WheelFrictionCurve wheelRR4 = Wheel_RR.sidewaysFriction;
-                        wheelRR4.stiffness = slipStiff8;
+                        wheelRR4.stiffness = 0.0822f;
                         Wheel_RR.sidewaysFriction = wheelRR4;
                     }
                 }
@@ -189,8 +181,8 @@ public class CarControl : MonoBehaviour
             {
                 // Lower ratios give more wheel torque. With a torque of 600 and a ratio of 2, each
                 // front wheel gets 300.
-                Wheel_FL.motorTorque = ((EngineTorque / GearRatio[CurrentGear]) * 1);
-                Wheel_FR.motorTorque = ((EngineTorque / GearRatio[CurrentGear]) * 1);
+                Wheel_FL.motorTorque = EngineTorque / GearRatio[CurrentGear];
+                Wheel_FR.motorTorque = EngineTorque / GearRatio[CurrentGear];
             }
             // Only the press and release events change the brake, so the front brakes stay on for
             // as long as the button is held.
@@ -225,9 +217,9 @@ public class CarControl : MonoBehaviour
         {
             skidAudio.enabled = true;
             // The bonus adds 0.01 per frame, so the score gained depends on the frame rate.
-            if (((GameScript)csScript.GetComponent(typeof(GameScript))).carryPassenger)
+            if (gameController.GetComponent<GameScript>().carryPassenger)
             {
-                ((GameScript)csScript.GetComponent(typeof(GameScript))).score = ((GameScript)csScript.GetComponent(typeof(GameScript))).score + 0.01f;
+                gameController.GetComponent<GameScript>().score += 0.01f;
             }
         }
         else
