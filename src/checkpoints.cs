@@ -49,7 +49,7 @@ public class checkpoints : MonoBehaviour
 		// The rank is 1 plus the number of cars with a strictly higher progress value, so cars
 		// with equal values share a rank.
 		int position = 1;
-		float distanceToNextCheckpoint = Vector3.Distance(enemy1Transform.position, ((CarCheckpoint)enemy1Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy1Checkpoint].transform.position);
+		float distanceToNextCheckpoint = Vector3.Distance(enemy1Transform.position, enemy1Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy1Checkpoint].transform.position);
 		// Progress is lap*100 plus checkpoint index plus the inverse distance to the next
 		// checkpoint. For example, lap 2, checkpoint 3 and 4 units away gives 200 + 3 + 0.25 =
 		// 203.25. Nearing the checkpoint raises the fraction.
@@ -70,7 +70,7 @@ public class checkpoints : MonoBehaviour
 			position++;
 		}
 		enemy1PositionText.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, position);
-		distanceToNextCheckpoint = Vector3.Distance(enemy2Transform.position, ((CarCheckpoint)enemy2Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform.position);
+		distanceToNextCheckpoint = Vector3.Distance(enemy2Transform.position, enemy2Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform.position);
 		CarCheckpoint.currentenemy2Value = CarCheckpoint.currentenemy2Lap * 100 + CarCheckpoint.currentenemy2Checkpoint + 1 / distanceToNextCheckpoint;
 		position = 1;
 		if (CarCheckpoint.currentenemy2Value < CarCheckpoint.currentValue)
@@ -86,7 +86,7 @@ public class checkpoints : MonoBehaviour
 			position++;
 		}
 		enemy2PositionText.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, position);
-		distanceToNextCheckpoint = Vector3.Distance(enemy3Transform.position, ((CarCheckpoint)enemy3Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform.position);
+		distanceToNextCheckpoint = Vector3.Distance(enemy3Transform.position, enemy3Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform.position);
 		CarCheckpoint.currentenemy3Value = CarCheckpoint.currentenemy3Lap * 100 + CarCheckpoint.currentenemy3Checkpoint + 1 / distanceToNextCheckpoint;
 		position = 1;
 		if (CarCheckpoint.currentenemy3Value < CarCheckpoint.currentValue)
@@ -102,7 +102,7 @@ public class checkpoints : MonoBehaviour
 			position++;
 		}
 		enemy3PositionText.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, position);
-		distanceToNextCheckpoint = Vector3.Distance(playerTransform.position, ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentCheckpoint].transform.position);
+		distanceToNextCheckpoint = Vector3.Distance(playerTransform.position, playerTransform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentCheckpoint].transform.position);
 		// The player's value is computed last, so enemy ranks this step were compared against its
 		// previous value.
 		CarCheckpoint.currentValue = CarCheckpoint.currentLap * 100 + CarCheckpoint.currentCheckpoint + 1 / distanceToNextCheckpoint;
@@ -128,9 +128,9 @@ public class checkpoints : MonoBehaviour
 	{
 		// A hit counts only on the trigger that is this car's expected next checkpoint.
 		// Out-of-order or repeated entries change nothing.
-		if (other.CompareTag("Player") && transform == ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentCheckpoint].transform)
+		if (other.CompareTag("Player") && transform == playerTransform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentCheckpoint].transform)
 		{
-			if (CarCheckpoint.currentCheckpoint + 1 < ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+			if (CarCheckpoint.currentCheckpoint + 1 < playerTransform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 			{
 				++CarCheckpoint.currentCheckpoint;
 			}
@@ -170,9 +170,9 @@ public class checkpoints : MonoBehaviour
 		// laps never trigger the race end.
 		if (other.CompareTag("Enemy"))
 		{
-			if (other.name == "Enemy1" && transform == ((CarCheckpoint)enemy1Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy1Checkpoint].transform)
+			if (other.name == "Enemy1" && transform == enemy1Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy1Checkpoint].transform)
 			{
-				if (CarCheckpoint.currentenemy1Checkpoint + 1 < ((CarCheckpoint)enemy1Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				if (CarCheckpoint.currentenemy1Checkpoint + 1 < enemy1Transform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 				{
 					++CarCheckpoint.currentenemy1Checkpoint;
 				}
@@ -182,9 +182,9 @@ public class checkpoints : MonoBehaviour
 					++CarCheckpoint.currentenemy1Lap;
 				}
 			}
-			if (other.name == "Enemy2" && transform == ((CarCheckpoint)enemy2Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform)
+			if (other.name == "Enemy2" && transform == enemy2Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform)
 			{
-				if (CarCheckpoint.currentenemy2Checkpoint + 1 < ((CarCheckpoint)enemy2Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				if (CarCheckpoint.currentenemy2Checkpoint + 1 < enemy2Transform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 				{
 					++CarCheckpoint.currentenemy2Checkpoint;
 				}
@@ -194,9 +194,9 @@ public class checkpoints : MonoBehaviour
 					++CarCheckpoint.currentenemy2Lap;
 				}
 			}
-			if (other.name == "Enemy3" && transform == ((CarCheckpoint)enemy3Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform)
+			if (other.name == "Enemy3" && transform == enemy3Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform)
 			{
-				if (CarCheckpoint.currentenemy3Checkpoint + 1 < ((CarCheckpoint)enemy3Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				if (CarCheckpoint.currentenemy3Checkpoint + 1 < enemy3Transform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 				{
 					++CarCheckpoint.currentenemy3Checkpoint;
 				}
@@ -215,18 +215,16 @@ public class checkpoints : MonoBehaviour
 	/// </summary>
 	public virtual void visualAid()
 	{
-		Transform[] array = ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray;
-		Transform[] array2 = array;
-		foreach (Transform checkpoint in array2)
+		foreach (Transform checkpoint in playerTransform.GetComponent<CarCheckpoint>().checkPointArray)
 		{
 			Color color = checkpoint.renderer.material.color;
 			// Only alpha changes, so the material colour is kept.
 			color.a = 0.2f;
 			checkpoint.renderer.material.color = color;
 		}
-		Color color2 = ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentCheckpoint].renderer.material.color;
+		Color color2 = playerTransform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentCheckpoint].renderer.material.color;
 		color2.a = 0.8f;
-		((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentCheckpoint].renderer.material.color = color2;
+		playerTransform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentCheckpoint].renderer.material.color = color2;
 	}
 
 	public virtual void Main()

@@ -51,9 +51,9 @@ public class checkpoints1 : MonoBehaviour
 	{
 		// Advances the player only when this trigger is the expected next checkpoint, wrapping to
 		// 0 and counting a lap at the end of the array.
-		if (other.CompareTag("Player") && transform == ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentCheckpoint].transform)
+		if (other.CompareTag("Player") && transform == playerTransform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentCheckpoint].transform)
 		{
-			if (CarCheckpoint.currentCheckpoint + 1 < ((CarCheckpoint)playerTransform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+			if (CarCheckpoint.currentCheckpoint + 1 < playerTransform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 			{
 				++CarCheckpoint.currentCheckpoint;
 			}
@@ -91,9 +91,9 @@ public class checkpoints1 : MonoBehaviour
 		// Rival counters advance the same way, keyed by tag and exact object name.
 		if (other.CompareTag("Enemy"))
 		{
-			if (other.name == "Enemy1" && transform == ((CarCheckpoint)enemy1Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy1Checkpoint].transform)
+			if (other.name == "Enemy1" && transform == enemy1Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy1Checkpoint].transform)
 			{
-				if (CarCheckpoint.currentenemy1Checkpoint + 1 < ((CarCheckpoint)enemy1Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				if (CarCheckpoint.currentenemy1Checkpoint + 1 < enemy1Transform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 				{
 					++CarCheckpoint.currentenemy1Checkpoint;
 				}
@@ -103,9 +103,9 @@ public class checkpoints1 : MonoBehaviour
 					++CarCheckpoint.currentenemy1Lap;
 				}
 			}
-			if (other.name == "Enemy2" && transform == ((CarCheckpoint)enemy2Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform)
+			if (other.name == "Enemy2" && transform == enemy2Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform)
 			{
-				if (CarCheckpoint.currentenemy2Checkpoint + 1 < ((CarCheckpoint)enemy2Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				if (CarCheckpoint.currentenemy2Checkpoint + 1 < enemy2Transform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 				{
 					++CarCheckpoint.currentenemy2Checkpoint;
 				}
@@ -115,9 +115,9 @@ public class checkpoints1 : MonoBehaviour
 					++CarCheckpoint.currentenemy2Lap;
 				}
 			}
-			if (other.name == "Enemy3" && transform == ((CarCheckpoint)enemy3Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform)
+			if (other.name == "Enemy3" && transform == enemy3Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform)
 			{
-				if (CarCheckpoint.currentenemy3Checkpoint + 1 < ((CarCheckpoint)enemy3Transform.GetComponent(typeof(CarCheckpoint))).checkPointArray.Length)
+				if (CarCheckpoint.currentenemy3Checkpoint + 1 < enemy3Transform.GetComponent<CarCheckpoint>().checkPointArray.Length)
 				{
 					++CarCheckpoint.currentenemy3Checkpoint;
 				}

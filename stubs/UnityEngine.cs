@@ -63,7 +63,7 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) => gameObject.tag == tag;
 
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
+		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
 		public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
 
