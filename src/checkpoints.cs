@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// One instance sits on each checkpoint trigger, so every instance refreshes the shared statics and
@@ -69,7 +67,7 @@ public class checkpoints : MonoBehaviour
 		{
 			position++;
 		}
-		enemy1PositionText.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, position);
+		enemy1PositionText.GetComponent<TextMesh>().text = position.ToString();
 		distanceToNextCheckpoint = Vector3.Distance(enemy2Transform.position, enemy2Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy2Checkpoint].transform.position);
 		CarCheckpoint.currentenemy2Value = CarCheckpoint.currentenemy2Lap * 100 + CarCheckpoint.currentenemy2Checkpoint + 1 / distanceToNextCheckpoint;
 		position = 1;
@@ -85,7 +83,7 @@ public class checkpoints : MonoBehaviour
 		{
 			position++;
 		}
-		enemy2PositionText.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, position);
+		enemy2PositionText.GetComponent<TextMesh>().text = position.ToString();
 		distanceToNextCheckpoint = Vector3.Distance(enemy3Transform.position, enemy3Transform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentenemy3Checkpoint].transform.position);
 		CarCheckpoint.currentenemy3Value = CarCheckpoint.currentenemy3Lap * 100 + CarCheckpoint.currentenemy3Checkpoint + 1 / distanceToNextCheckpoint;
 		position = 1;
@@ -101,7 +99,7 @@ public class checkpoints : MonoBehaviour
 		{
 			position++;
 		}
-		enemy3PositionText.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, position);
+		enemy3PositionText.GetComponent<TextMesh>().text = position.ToString();
 		distanceToNextCheckpoint = Vector3.Distance(playerTransform.position, playerTransform.GetComponent<CarCheckpoint>().checkPointArray[CarCheckpoint.currentCheckpoint].transform.position);
 		// The player's value is computed last, so enemy ranks this step were compared against its
 		// previous value.
@@ -121,7 +119,7 @@ public class checkpoints : MonoBehaviour
 		}
 		// The HUD text goes through a static string that staticText copies to the screen every
 		// frame.
-		staticText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Lap: ", CarCheckpoint.currentLap), " Position: "), position);
+		staticText.text = " Lap: " + CarCheckpoint.currentLap + " Position: " + position;
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
@@ -161,7 +159,7 @@ public class checkpoints : MonoBehaviour
 					GameObject.Find("StartCamera").camera.enabled = true;
 					GameObject.Find("GUI").SetActive(false);
 					GameObject.Find("StartGame").GetComponent<TextMesh>().text = "Start Game";
-					GameObject.Find("ResultText").GetComponent<TextMesh>().text = RuntimeServices.op_Addition("Position ", position);
+					GameObject.Find("ResultText").GetComponent<TextMesh>().text = "Position " + position;
 				}
 			}
 			visualAid();

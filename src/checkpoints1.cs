@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// This shares the CarCheckpoint counters with checkpoints but keeps its own statics.
@@ -44,7 +42,7 @@ public class checkpoints1 : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		int position = 1;
-		staticText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Lap: ", CarCheckpoint.currentLap), " Position: "), position);
+		staticText.text = " Lap: " + CarCheckpoint.currentLap + " Position: " + position;
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
@@ -83,7 +81,7 @@ public class checkpoints1 : MonoBehaviour
 					GameObject.Find("StartCamera").camera.enabled = true;
 					GameObject.Find("GUI").SetActive(false);
 					GameObject.Find("StartGame").GetComponent<TextMesh>().text = "Start Game";
-					GameObject.Find("ResultText").GetComponent<TextMesh>().text = RuntimeServices.op_Addition("Position ", position);
+					GameObject.Find("ResultText").GetComponent<TextMesh>().text = "Position " + position;
 				}
 			}
 			visualAid();
